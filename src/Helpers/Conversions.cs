@@ -1,0 +1,84 @@
+using System;
+using System.Collections;
+
+namespace Lordetec.Helpers
+{
+    public class Conversions
+    {
+        /// <summary>
+        /// Reads four bytes from bIndex in machine byte order; unlike the other readers there is no
+        /// length check, so a short list throws.
+        /// </summary>
+        public static float ToSingle(ArrayList baInput, byte bIndex)
+        {
+            return BitConverter.ToSingle((byte[])baInput.ToArray(typeof(byte)),(int)bIndex);
+        }
+
+        /// <summary>
+        /// Returns 0 when fewer than two bytes follow bIndex; the two bytes are read as a signed
+        /// 16-bit value, so 0xFF 0xFF gives -1.
+        /// </summary>
+        public static int ToWord(ArrayList baInput, byte bIndex)
+        {
+            if (baInput.Count < bIndex+2)
+            {//nor enough
+                return 0;
+            }
+            return BitConverter.ToInt16((byte[])baInput.ToArray(typeof(byte)), (int)bIndex);
+        }
+
+        /// <summary>
+        /// Takes the six bytes at positions 2 to 7 as a little-endian counter, zero-padded to eight
+        /// bytes; input shorter than eight bytes gives 0.
+        /// </summary>
+        public static ulong ConsumptionToInt(ArrayList baInput)
+        {
+            if (baInput.Count < 8)
+            {//nor enough
+                return 0;
+            }
+            ArrayList tmpArray = baInput.GetRange(2, 6);
+            byte[] B1 = (byte[])tmpArray.ToArray(typeof(byte));
+            byte[] B2 = new byte[8];
+            Buffer.BlockCopy(B1, 0, B2, 0, B1.Length);
+            return BitConverter.ToUInt64(B2, 0);
+        }
+
+        public static byte ToByte(ArrayList baInput, byte bIndex)
+        {
+            if (baInput.Count <= bIndex)
+            {//nor enough
+                return 0;
+            }
+            return (byte)(baInput[bIndex]);
+        }
+
+        /// <summary>
+        /// Each byte becomes two hex digits and a space, so the result ends with a trailing space.
+        /// </summary>
+        public static string ByteArrToString(ArrayList input)
+        {
+            System.Text.StringBuilder szOutput = new System.Text.StringBuilder();
+            foreach(byte b in input) {
+                szOutput.Append(b.ToString("X2"));
+                szOutput.Append(" ");
+            }
+            return szOutput.ToString();
+        }
+        
+        /// <summary>
+        /// Inverse of ByteArrToString; repeated spaces are skipped, and a token that is not hex
+        /// throws.
+        /// </summary>
+        public static ArrayList StrToByteArr(string input)
+        {
+            string[] chrArr = input.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            ArrayList array = new ArrayList();
+            foreach(string chr in chrArr) {
+                array.Add(byte.Parse(chr, System.Globalization.NumberStyles.HexNumber));
+            }
+            return array;
+        }
+        
+    }
+}
