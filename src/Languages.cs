@@ -1,7 +1,6 @@
 #region Using Directives
 
 using System.Security;
-using Lordetec.UserControls;
 
 using Lordetec.Common;
 
@@ -52,6 +51,23 @@ namespace Lordetec
 	}
 	#endregion
 	
+	#region TextsMainMenu
+	// ------------------------------------------------------------------------
+	// Polozky hlavniho menu
+
+	public class TextsMainMenu
+	{
+		public static readonly LocalizedText szFile;
+		public static readonly LocalizedText szClose;
+
+		static TextsMainMenu()
+		{
+			szFile = new LocalizedText(new string[] {"Soubor", "File"});
+			szClose = new LocalizedText(new string[] {"Zavřít", "Close"});
+		}
+	}
+	#endregion
+
 	#region TextsStatus
 	// ------------------------------------------------------------------------
 	// Texty chybovych hlaseni na status lajne hlavniho okna

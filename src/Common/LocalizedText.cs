@@ -3,7 +3,7 @@ namespace Lordetec.Common
     public class LocalizedText
     {
         private string[] szString;
-        public LocalizedText(string[] szInput)
+        public LocalizedText(params string[] szInput)
         {
             szString = szInput;
         }

@@ -41,7 +41,7 @@ namespace Lordetec.Device
             // Assigning Text raises tbOffset_TextChanged, so the value read from the device is
             // validated at once and btnSave starts enabled or disabled to match.
             tbOffset.Text = this.device.Offset_Get();
-            toolTip.SetToolTip(tbOffset, Texts.TextsTipToolHelp.szOffset);
+            toolTip.SetToolTip(tbOffset, TextsTipToolHelp.szOffset);
         }
 
         /// <summary>
@@ -51,11 +51,11 @@ namespace Lordetec.Device
         {
             Text = Texts.TextsOffset.szWindowTitle;
 
-            btnCancel.Text = Texts.TextsButtons.szCancel;
-            btnSave.Text = Texts.TextsButtons.szOK;
+            btnCancel.Text = TextsButtons.szCancel;
+            btnSave.Text = TextsButtons.szOK;
             lblOffset.Text = Texts.TextsOffset.szOffset;
 
-            statusBar.Text = Texts.TextsStatus.szReady;
+            statusBar.Text = TextsStatus.szReady;
         }
 
         /// <summary>
@@ -170,15 +170,15 @@ namespace Lordetec.Device
         {
             // Disabled while the write runs so it cannot be started twice.
             btnSave.Enabled = false;
-            statusBar.Text = Texts.TextsStatus.szWriting;
+            statusBar.Text = TextsStatus.szWriting;
 
             // The text already passed tbOffset_TextChanged, because btnSave is only enabled after
             // the text parses and is in range.
             if (!device.Offset_Set(Convert.ToSingle(tbOffset.Text)))
             {
                 btnSave.Enabled = true;
-                statusBar.Text = Texts.TextsCommonErrors.szErrorUnableToConnect;
-                MessageBox.Show(Texts.TextsCommonErrors.szErrorUnableToConnect, Texts.TextsCommonErrors.szError, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                statusBar.Text = TextsCommonErrors.szErrorUnableToConnect;
+                MessageBox.Show(TextsCommonErrors.szErrorUnableToConnect, TextsCommonErrors.szError, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 // None keeps the form open for another try; the button's own DialogResult would
                 // otherwise close it.
                 DialogResult = DialogResult.None;
@@ -214,7 +214,7 @@ namespace Lordetec.Device
             }
             catch
             {
-                errorProvider.SetError(tbOffset, Texts.TextsCommonErrors.szErrorWrongValue);
+                errorProvider.SetError(tbOffset, TextsCommonErrors.szErrorWrongValue);
                 btnSave.Enabled = false;
             }
         }
