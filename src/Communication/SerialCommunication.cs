@@ -147,11 +147,12 @@ namespace Lordetec.Communication
                         blComplete = DataCompletitionCheck(inBuffer, bOperType);
                     }
                     // Each poll cycle counts towards the timeout; after bCommunicationRetransmit+1
-                    // resends with no complete reply, null is returned.
+                    // resends with no complete reply, null is returned and Timeout is set.
                     if (++iWaitTimeout > commConstants.bCommunicationTimeout)
                     {
                         iWaitTimeout = 0;
-                        if (bRetransCount > commConstants.bCommunicationRetransmit) return null;
+                        timeout = (bRetransCount > commConstants.bCommunicationRetransmit);
+                        if (timeout) return null;
                         bRetransCount++;
                         // Partial data is dropped before resending so bytes from two replies are
                         // not mixed.
@@ -164,6 +165,7 @@ namespace Lordetec.Communication
                     Thread.Sleep((int)commConstants.sTimeoutInterval);
                 }
                 while (!blComplete);
+                timeout = false;
 
                 if (bOperType == stOperation.OPERATION_READ)
                 {
@@ -180,6 +182,7 @@ namespace Lordetec.Communication
             }
             catch
             {
+                timeout = true;
                 return null;
             }
 

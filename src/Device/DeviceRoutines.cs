@@ -349,8 +349,11 @@ namespace Lordetec.Device
         /// </summary>
         public int DeviceVersionMajor_Get()
         {
-            string ver = DeviceVersion;
-            return Convert.ToInt32(ver.Split(new Char[] { '.' })[0][1]);
+            // "Firmware: v3.1" gives 3; the not-available text gives 0.
+            string ver = DeviceVersion.Split(new Char[] { '.' })[0];
+            int iMajor;
+            int.TryParse(ver.Substring(ver.LastIndexOf('v') + 1), out iMajor);
+            return iMajor;
         }
 
         /// <summary>
