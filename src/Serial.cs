@@ -39,15 +39,18 @@ namespace Lordetec
 
         /// <summary>
         /// Returns the bytes received so far and clears the buffer, so each byte is handed out
-        /// once.
+        /// once. OnRxChar runs on the receiving thread, so both hold the buffer's lock.
         /// </summary>
         public ArrayList received
         {
             get
             {
-                ArrayList received = new ArrayList(inBuffer);
-                inBuffer.Clear();
-                return received;
+                lock (inBuffer)
+                {
+                    ArrayList received = new ArrayList(inBuffer);
+                    inBuffer.Clear();
+                    return received;
+                }
             }
         }
 
@@ -64,7 +67,10 @@ namespace Lordetec
         /// </summary>
         protected override void OnRxChar(byte c)
         {
-            inBuffer.Add(c);
+            lock (inBuffer)
+            {
+                inBuffer.Add(c);
+            }
         }
 
 
