@@ -138,7 +138,7 @@ namespace UnitStandIn
             return null;
         }
 
-        private static byte[] Load(string szFile)
+        public static byte[] Load(string szFile)
         {
             string[] szaBytes = File.ReadAllText(szFile).Split(new char[] { ' ', '\t', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
             byte[] baMemory = new byte[256];
@@ -149,7 +149,7 @@ namespace UnitStandIn
             return baMemory;
         }
 
-        private static void Save(string szFile, byte[] baMemory)
+        public static void Save(string szFile, byte[] baMemory)
         {
             StringBuilder sbText = new StringBuilder();
             for (int i = 0; i < baMemory.Length; i++)
