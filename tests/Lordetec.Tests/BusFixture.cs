@@ -46,6 +46,13 @@ namespace Lordetec.Tests
             return UnitStandIn.Bus.Load(units[iUnit]);
         }
 
+        protected byte[] Memory(int iUnit, int iAddress, int iCount)
+        {
+            byte[] baPart = new byte[iCount];
+            Array.Copy(Memory(iUnit), iAddress, baPart, 0, iCount);
+            return baPart;
+        }
+
         protected void Poke(int iUnit, int iAddress, params byte[] baBytes)
         {
             byte[] baMemory = Memory(iUnit);

@@ -41,11 +41,10 @@ namespace Lordetec.Tests
             Assert.True(device.SensorID_Set(Commands.SENSOR_2, 0x0022CCDDEEFF8899UL));
             Assert.True(device.DeviceInfo_Set(3));
             Assert.True(device.Consumptions_Erase());
-            byte[] baMemory = Memory(0);
-            Assert.Equal(185, baMemory[0x08]);
-            Assert.Equal(3, baMemory[0x0A]);
-            Assert.Equal(new byte[] { 0x00, 0x22, 0xCC, 0xDD, 0xEE, 0xFF, 0x88, 0x99 }, Get(baMemory, 0x58, 8));
-            Assert.Equal(new byte[32], Get(baMemory, 0x20, 32));
+            Assert.Equal(185, Memory(0)[0x08]);
+            Assert.Equal(3, Memory(0)[0x0A]);
+            Assert.Equal(new byte[] { 0x00, 0x22, 0xCC, 0xDD, 0xEE, 0xFF, 0x88, 0x99 }, Memory(0, 0x58, 8));
+            Assert.Equal(new byte[32], Memory(0, 0x20, 32));
 
             Assert.True(device.DeviceAddress_Set(5));
             Assert.Equal(0x50, Memory(0)[0]);
@@ -84,13 +83,6 @@ namespace Lordetec.Tests
             reply[4] = (byte)0x02;
             reply[5] = (byte)(0x06 ^ 0x16 ^ 0x15 ^ 0x01 ^ 0x02);
             Assert.Null(ProtocolBuilder.DecodeProtocol(reply));
-        }
-
-        private static byte[] Get(byte[] baMemory, int iAddress, int iCount)
-        {
-            byte[] baPart = new byte[iCount];
-            System.Array.Copy(baMemory, iAddress, baPart, 0, iCount);
-            return baPart;
         }
     }
 }

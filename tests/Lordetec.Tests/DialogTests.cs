@@ -57,10 +57,9 @@ namespace Lordetec.Tests
                     confirm => confirm.DialogResult = DialogResult.Yes);
 
                 Assert.Equal("00 00 00 00 00 00 00 01", szFirst);
-                byte[] baMemory = Memory(1);
-                Assert.Equal(0, baMemory[0x6F]);
-                Assert.Equal(3, baMemory[0x0A]);
-                Assert.Equal(new byte[32], Slice(baMemory, 0x20, 32));
+                Assert.Equal(0, Memory(1)[0x6F]);
+                Assert.Equal(3, Memory(1)[0x0A]);
+                Assert.Equal(new byte[32], Memory(1, 0x20, 32));
                 cntDevice.stDeviceInfo info = panel.deviceInfo;
                 Assert.Equal(3, info.bSensors);
             }
@@ -92,13 +91,6 @@ namespace Lordetec.Tests
             Assert.Equal(new string[] { TextsCommonErrors.szError, TextsCommonErrors.szError }, szaCaptions);
             Assert.Equal(3, Memory(0)[0x67]);
             Assert.Equal(2, Memory(1)[0x5F]);
-        }
-
-        private static byte[] Slice(byte[] baMemory, int iAddress, int iCount)
-        {
-            byte[] baPart = new byte[iCount];
-            System.Array.Copy(baMemory, iAddress, baPart, 0, iCount);
-            return baPart;
         }
     }
 }

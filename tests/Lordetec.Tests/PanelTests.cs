@@ -88,10 +88,7 @@ namespace Lordetec.Tests
                 Assert.Equal(0x40, Memory(0)[0x25]);
 
                 Answering(delegate { Click(panel, "miErase_Click"); }, f => f.DialogResult = DialogResult.Yes);
-                for (int i = 0x20; i < 0x40; i++)
-                {
-                    Assert.Equal(0, Memory(0)[i]);
-                }
+                Assert.Equal(new byte[32], Memory(0, 0x20, 32));
                 Assert.Equal("0  l°C", Texts(panel, "lblCons", 1)[0]);
             }
         }
