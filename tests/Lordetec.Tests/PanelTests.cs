@@ -60,17 +60,18 @@ namespace Lordetec.Tests
         {
             using (cntDevice panel = new cntDevice(1, 1))
             {
-                // Circuit 1 56.0 °C, circuit 2 511 (rejected); consumption 1 up by one,
-                // consumption 2 0xFFFF (rejected).
-                Poke(0, 0x12, 0x02, 0x30, 0x01, 0xFF);
+                // Circuit 1 56.0 °C, circuits 2 to 4 511, -1 and 0 (rejected); consumption 1 up
+                // by one, consumptions 2 and 3 0xFFFF and 0xFF (rejected).
+                Poke(0, 0x12, 0x02, 0x30, 0x01, 0xFF, 0xFF, 0xFF, 0x00, 0x00);
                 Poke(0, 0x20, 0x00, 0x00, 0x00, 0x01, 0xE2, 0x41, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0xFF, 0xFF);
+                Poke(0, 0x30, 0x00, 0x00, 0x00, 0x00, 0x00, 0xFF);
                 panel.Refresh_All();
                 WaitFor(() => Get<Label>(panel, "lblTemp1").Text == " 56.0 °C");
 
-                Assert.Equal(" 48.7 °C", Get<Label>(panel, "lblTemp2").Text);
-                Assert.Equal(new string[] { "123 457  l°C", "98 765  l°C", "54 321  l°C" }, Texts(panel, "lblCons", 3));
+                Assert.Equal(new string[] { "56.0 °C", "48.7 °C", "45.1 °C", "41.6 °C" }, Texts(panel, "lblTemp", 4));
+                Assert.Equal(new string[] { "123 457  l°C", "98 765  l°C", "54 321  l°C", "2 345  l°C" }, Texts(panel, "lblCons", 4));
                 Assert.Equal(Color.Red, Get<Label>(panel, "lblCons1").ForeColor);
-                Assert.Equal(Color.Black, Get<Label>(panel, "lblCons3").ForeColor);
+                Assert.Equal(Color.Black, Get<Label>(panel, "lblCons4").ForeColor);
 
                 Poke(0, 0x00, 0x90);
                 panel.Refresh_All();
