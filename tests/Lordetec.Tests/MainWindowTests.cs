@@ -3,7 +3,6 @@ using System.Linq;
 using System.Drawing;
 using System.Windows.Forms;
 using Lordetec.Device;
-using Lordetec.Settings;
 using Xunit;
 
 namespace Lordetec.Tests
