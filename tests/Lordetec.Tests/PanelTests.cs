@@ -60,6 +60,8 @@ namespace Lordetec.Tests
         {
             using (cntDevice panel = new cntDevice(1, 1))
             {
+                // With a handle, as in the main window, the delayed repaint runs on this thread.
+                panel.CreateControl();
                 // Circuit 1 56.0 °C, circuits 2 to 4 511, -1 and 0 (rejected); consumption 1 up
                 // by one, consumptions 2 and 3 0xFFFF and 0xFF (rejected).
                 Poke(0, 0x12, 0x02, 0x30, 0x01, 0xFF, 0xFF, 0xFF, 0x00, 0x00);
