@@ -77,8 +77,8 @@ namespace Lordetec.Tests
 
                 Poke(0, 0x00, 0x90);
                 panel.Refresh_All();
-                WaitFor(() => !Get<GroupBox>(panel, "gbTemp").Enabled);
-                Assert.False(Get<MenuItem>(panel, "miErase").Enabled);
+                WaitFor(() => !Get<MenuItem>(panel, "miErase").Enabled);
+                Assert.False(Get<GroupBox>(panel, "gbTemp").Enabled);
             }
         }
 
