@@ -36,8 +36,9 @@ namespace Lordetec.Device
         /// </summary>
         public void RefreshAll()
         {
-            // Each call starts a new thread and overwrites the stored reference, so overlapping
-            // calls keep only the latest thread in the field.
+            // No new thread starts while the previous refresh still runs, so the field always
+            // holds the thread that ends itself at the close of RefreshAll_Thread.
+            if (refreshThread != null && refreshThread.IsAlive) return;
             refreshThread = new Thread(new ThreadStart(RefreshAll_Thread));
             refreshThread.Name = "refreshThread";
             refreshThread.IsBackground = true;

@@ -1,6 +1,7 @@
 using System.Drawing;
 using System.IO;
 using System.Text;
+using System.Threading;
 using System.Windows.Forms;
 using Lordetec.Device;
 using Xunit;
@@ -79,6 +80,39 @@ namespace Lordetec.Tests
                 panel.Refresh_All();
                 WaitFor(() => !Get<MenuItem>(panel, "miErase").Enabled);
                 Assert.False(Get<GroupBox>(panel, "gbTemp").Enabled);
+            }
+        }
+
+        [Fact]
+        public void Refresh_OfASilentUnitAskedFasterThanItEnds_LeavesTheBusToTheOthers()
+        {
+            byte bTimeout = commConstants.bCommunicationTimeout;
+            byte bRetransmit = commConstants.bCommunicationRetransmit;
+            commConstants.bCommunicationTimeout = 4;
+            commConstants.bCommunicationRetransmit = 0;
+            try
+            {
+                using (cntDevice panel = new cntDevice(1, 2))
+                {
+                    panel.CreateControl();
+                    Poke(1, 0x00, 0x90);
+                    panel.Refresh_All();
+                    Thread.Sleep(50);
+                    panel.Refresh_All();
+                    Assert.True(Get<Thread>(Get<DeviceRoutines>(panel, "deviceRoutines"), "refreshThread").Join(20000));
+
+                    int[] iaTemps = null;
+                    Thread reader = new Thread(delegate() { iaTemps = new DeviceRoutines(1, 1).Temperatures_Get(); });
+                    reader.IsBackground = true;
+                    reader.Start();
+                    Assert.True(reader.Join(20000));
+                    Assert.Equal(650, iaTemps[0]);
+                }
+            }
+            finally
+            {
+                commConstants.bCommunicationTimeout = bTimeout;
+                commConstants.bCommunicationRetransmit = bRetransmit;
             }
         }
 
