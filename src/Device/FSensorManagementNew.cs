@@ -13,7 +13,6 @@ namespace Lordetec.Device
 		public FSensorManagementNew(DeviceRoutines device) : base(device)
 		{
 			InitializeComponent();
-			szErrorMgs = global::Lordetec.Device.Texts.TextsSensorManagement.szIDOrderError;
 		}
 
 		#region Windows Form Designer generated code
@@ -35,10 +34,13 @@ namespace Lordetec.Device
 
 		protected override bool CheckInputID()
 		{
+			// The message names the check that refuses: the format first, then the order.
 			if (!base.CheckInputID())
 			{
+				szErrorMgs = global::Lordetec.Device.Texts.TextsSensorManagement.szIDFormatError;
 				return false;
 			}
+			szErrorMgs = global::Lordetec.Device.Texts.TextsSensorManagement.szIDOrderError;
 			ArrayList sensors = GetIDs();
 			for (int i = 1; i < sensors.Count; i++)
 			{

@@ -68,27 +68,35 @@ namespace Lordetec.Tests
         [Fact]
         public void Sensors_FallingOrderOnNewFirmware_OrMalformedId_IsRefused()
         {
-            string[] szaCaptions = new string[2];
+            // The message box's text, as Mono's message box form holds it.
+            string[] szaMessages = new string[3];
             using (cntDevice panel = new cntDevice(1, 1))
             {
                 Answering(delegate { Click(panel, "miSensors_Click"); },
                     dlg =>
                     {
                         Assert.IsType<FSensorManagementNew>(dlg);
+                        TextBox tbSensor1 = Get<TextBox>(dlg, "tbSensor1");
+                        string szId1 = tbSensor1.Text;
+                        tbSensor1.Text = "zz";
+                        Click(dlg, "btnSave_Click");
+                        tbSensor1.Text = szId1;
                         Get<TextBox>(dlg, "tbSensor3").Text = "00 00 00 00 00 00 00 01";
                         Click(dlg, "btnSave_Click");
                         dlg.Close();
                     },
-                    error => { szaCaptions[0] = error.Text; error.Close(); });
+                    error => { szaMessages[0] = Get<string>(error, "msgbox_text"); error.Close(); },
+                    error => { szaMessages[1] = Get<string>(error, "msgbox_text"); error.Close(); });
             }
             using (FSensorManagementOld dlg = new FSensorManagementOld(new DeviceRoutines(1, 2)))
             {
                 Get<TextBox>(dlg, "tbSensor2").Text = "00 00 00 00 00 00 0002";
-                Answering(delegate { Click(dlg, "btnSave_Click"); }, error => { szaCaptions[1] = error.Text; error.Close(); });
+                Answering(delegate { Click(dlg, "btnSave_Click"); }, error => { szaMessages[2] = Get<string>(error, "msgbox_text"); error.Close(); });
                 Assert.NotEqual(DialogResult.OK, dlg.DialogResult);
             }
 
-            Assert.Equal(new string[] { TextsCommonErrors.szError, TextsCommonErrors.szError }, szaCaptions);
+            string szFormat = Device.Texts.TextsSensorManagement.szIDFormatError;
+            Assert.Equal(new string[] { szFormat, Device.Texts.TextsSensorManagement.szIDOrderError, szFormat }, szaMessages);
             Assert.Equal(3, Memory(0)[0x67]);
             Assert.Equal(2, Memory(1)[0x5F]);
         }
