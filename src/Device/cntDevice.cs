@@ -122,8 +122,8 @@ namespace Lordetec.Device
         private bool CheckDeviceInfo(stDeviceInfo devInfo)
         {
 			// This reads the deviceInfo field, not the devInfo argument. Valid counts are 1 to 5,
-			// one inlet sensor plus up to four sections. A count of 0 would also make
-			// GetTemperatures read index -1 on older firmware.
+			// one inlet sensor plus up to four sections; on older firmware GetTemperatures finds
+			// the inlet slot only for these.
 			if(deviceInfo.bSensors > 0 && deviceInfo.bSensors < 6)
 			{
 				return true;
@@ -240,9 +240,14 @@ namespace Lordetec.Device
             else
             {
                 // On older firmware the inlet reading sits after the section readings, at bSensors
-                // - 1. With bSensors = 5 it is slot 4, and section n is read from slot n - 1.
+                // - 1. With bSensors = 5 it is slot 4, and section n is read from slot n - 1. A count
+                // outside 1 to 5 names no slot, so the inlet is shown as a failed reading (32767).
                 if (index == 0)
                 {
+                    if (CheckDeviceInfo(this.deviceInfo) == false)
+                    {
+                        return 32767;
+                    }
                     return this.temperatures[this.deviceInfo.bSensors - 1];
                 }
 

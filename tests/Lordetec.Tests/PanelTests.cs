@@ -39,6 +39,18 @@ namespace Lordetec.Tests
                 Assert.Equal(new string[] { "55.0 °C", "50.5 °C", "47.0 °C" }, Texts(panel, "lblTemp", 3));
                 Assert.Equal("70.0 °C", Get<Label>(panel, "lblTemp5").Text.Trim());
             }
+            // A count outside 1 to 5 is reported, and older firmware then has no inlet slot.
+            Poke(1, 0x0A, 0);
+            string szMessage = null;
+            Answering(delegate
+                {
+                    using (cntDevice panel = new cntDevice(1, 2))
+                    {
+                        Assert.Equal((string)TextsCommonErrors.szError, Get<Label>(panel, "lblTemp5").Text);
+                    }
+                },
+                error => { szMessage = Get<string>(error, "msgbox_text"); error.Close(); });
+            Assert.Equal(string.Format(TextsCommonErrors.szErrorWrongSensorSett, 2, 1), szMessage);
         }
 
         [Fact]
