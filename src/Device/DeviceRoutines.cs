@@ -164,6 +164,8 @@ namespace Lordetec.Device
         public bool DeviceInfo_Set(byte bSenzorCount)
         {
             ArrayList buffer = communication.ReadData(bPort, bAddress, Commands.GET_INFO, 8);
+            if (buffer == null)
+                return false;
             buffer[5] = bSenzorCount;
             buffer.Reverse();
             bool result = communication.WriteData(bPort, bAddress, Commands.GET_INFO, (byte[])buffer.ToArray(typeof(byte)));
@@ -422,10 +424,11 @@ namespace Lordetec.Device
             for (byte i = 0; i < 5; i++)
             {
                 // Five sensors are read in SensorsPool order, and each 8-byte reply is turned into
-                // one 64-bit ID.
+                // one 64-bit ID. A sensor whose read fails stays 0, as a failed channel does in
+                // Temperatures_Get.
                 buffer = communication.ReadData(bPort, bAddress, Commands.SensorsPool[i], 8);
                 // Store results
-                IDs.Add(BitConverter.ToUInt64((byte[])buffer.ToArray(typeof(byte)), 0));
+                IDs.Add(buffer == null ? 0UL : BitConverter.ToUInt64((byte[])buffer.ToArray(typeof(byte)), 0));
             }
             return IDs;
         }

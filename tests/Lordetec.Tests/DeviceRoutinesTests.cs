@@ -68,6 +68,8 @@ namespace Lordetec.Tests
             DeviceRoutines silent = new DeviceRoutines(1, 9);
             Assert.Equal(TextsCommonErrors.szNotAvailable, (string)silent.DeviceVersion);
             Assert.Equal(0, silent.DeviceVersionMajor_Get());
+            Assert.False(silent.DeviceInfo_Set(4));
+            Assert.Equal(new ArrayList { 0UL, 0UL, 0UL, 0UL, 0UL }, silent.SensorsID_Get());
         }
 
         [Fact]
