@@ -139,7 +139,7 @@ namespace Lordetec.Device
         /// </summary>
         private void SetControlsState(byte bDeviceNumber)
         {
-            lblCons1.Visible = (bDeviceNumber > 0);
+            lblCons1.Visible = (bDeviceNumber > 1);
             lblCons2.Visible = (bDeviceNumber > 2);
             lblCons3.Visible = (bDeviceNumber > 3);
             lblCons4.Visible = (bDeviceNumber > 4);
@@ -982,6 +982,7 @@ namespace Lordetec.Device
 			FChangeAddress dlg = new FChangeAddress(deviceRoutines);
 			dlg.ShowDialog();
 			dlg.Close();
+			dlg.Dispose();
 		}
 
 		private void miDisconnect_Click(object sender, System.EventArgs e)
