@@ -289,7 +289,7 @@ namespace Lordetec.Device
 
 		/// <summary>
 		/// Shared by all four boxes. An empty box disables Save and gets an error mark, and setting
-		/// the error to "" removes the mark.
+		/// the error to "" removes the mark; Save comes back only when no box is empty.
 		/// </summary>
 		private void tbSensor1_TextChanged(object sender, System.EventArgs e) {
 			TextBox t = (TextBox)sender;
@@ -298,7 +298,7 @@ namespace Lordetec.Device
 				errorProvider.SetError((TextBox)sender, global::Lordetec.Device.Texts.TextsLabels.szLabelError);
 			}
 			else {
-				btnSave.Enabled = true;
+				btnSave.Enabled = tbSensor1.Text != "" && tbSensor2.Text != "" && tbSensor3.Text != "" && tbSensor4.Text != "";
 				errorProvider.SetError((TextBox)sender, "");
 			}
 				
