@@ -152,8 +152,8 @@ namespace Lordetec.Device
 			// Each share is consumption times coefficient, scaled so the shares add up to the
 			// total. Example: consumptions 100 and 300, coefficients 1.00 and 0.50, total 500:
 			// dSum = 100 + 150 = 250, dCoef = 2, shares 200 and 300. If every weighted consumption
-			// is zero, dSum is zero and the shares come out as NaN.
-			double dCoef = iCosts / dSum;
+			// is zero, there is nothing to split by, and every share is zero.
+			double dCoef = dSum == 0 ? 0 : iCosts / dSum;
 			// The array has five slots but only the first four are filled; the fifth stays zero.
 			double[] costs = new double[5] { 0, 0, 0, 0, 0};
 			costs[0] = consumption[0] * dCoef * (double)udCosts1.Value;
@@ -620,25 +620,27 @@ namespace Lordetec.Device
 				// The file is written in ISO-8859-2 and overwrites any file already there. Any
 				// exception, including one from an encoding lookup or a write, is shown as a
 				// single export error.
-				System.IO.StreamWriter sw = new StreamWriter(filename, false, Encoding.GetEncoding("iso-8859-2"));
-				// write the header
-				sw.WriteLine(TextsCosts.szExportHeader);
-				sw.WriteLine(DateTime.Now.ToString("dddd, dd MMMM yyyy HH:mm:ss") + "\t\t"+ TextsCosts.szExportCompany);
-				sw.WriteLine();
-				sw.WriteLine(TextsCosts.szOverallCosts + ":\t" + uiCost.ToString("0") + " " + constants.szCurrency);
-				sw.WriteLine();
-
-				// Only the first bDeviceCount - 1 rows are written, matching the rows enabled by
-				// SetControlsState.
-				for (byte i = 0; i < bDeviceCount - 1; i++)
+				using (System.IO.StreamWriter sw = new StreamWriter(filename, false, Encoding.GetEncoding("iso-8859-2")))
 				{
-					string szLine = szLabels[i].ToString().PadRight(20) + "\t"
-						+ (cons[i].ToString("0 ")+TextsDevice.szConsUnit).PadRight(10) + "\t" 
-						+ costs[i].ToString("0.00") + " " + constants.szCurrency;
-					sw.WriteLine(szLine);
+					// write the header
+					sw.WriteLine(TextsCosts.szExportHeader);
+					sw.WriteLine(DateTime.Now.ToString("dddd, dd MMMM yyyy HH:mm:ss") + "\t\t"+ TextsCosts.szExportCompany);
+					sw.WriteLine();
+					sw.WriteLine(TextsCosts.szOverallCosts + ":\t" + uiCost.ToString("0") + " " + constants.szCurrency);
+					sw.WriteLine();
 
+					// Only the first bDeviceCount - 1 rows are written, matching the rows enabled by
+					// SetControlsState.
+					for (byte i = 0; i < bDeviceCount - 1; i++)
+					{
+						string szLine = szLabels[i].ToString().PadRight(20) + "\t"
+							+ (cons[i].ToString("0 ")+TextsDevice.szConsUnit).PadRight(10) + "\t" 
+							+ costs[i].ToString("0.00") + " " + constants.szCurrency;
+						sw.WriteLine(szLine);
+
+					}
+					sw.Close();
 				}
-				sw.Close();
 			}
 			catch
 			{
