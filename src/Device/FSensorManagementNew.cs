@@ -37,10 +37,10 @@ namespace Lordetec.Device
 			// The message names the check that refuses: the format first, then the order.
 			if (!base.CheckInputID())
 			{
-				szErrorMgs = global::Lordetec.Device.Texts.TextsSensorManagement.szIDFormatError;
+				szErrorMgs = Texts.TextsSensorManagement.szIDFormatError;
 				return false;
 			}
-			szErrorMgs = global::Lordetec.Device.Texts.TextsSensorManagement.szIDOrderError;
+			szErrorMgs = Texts.TextsSensorManagement.szIDOrderError;
 			ArrayList sensors = GetIDs();
 			for (int i = 1; i < sensors.Count; i++)
 			{

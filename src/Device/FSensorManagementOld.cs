@@ -30,7 +30,7 @@ namespace Lordetec.Device
 		public FSensorManagementOld(DeviceRoutines device) : base(device)
 		{
 			InitializeComponent();
-			szErrorMgs = global::Lordetec.Device.Texts.TextsSensorManagement.szIDFormatError;
+			szErrorMgs = Texts.TextsSensorManagement.szIDFormatError;
 
 			sensorsID = device.SensorsID_Get();
 			PopulateID(sensorsID);

@@ -52,16 +52,16 @@ namespace Lordetec.Device
 		}
 
 		private void Localization() {
-			this.Text = global::Lordetec.Device.Texts.TextsLabels.szWindowTitle;
-			gbLabels.Text = global::Lordetec.Device.Texts.TextsLabels.szWindowTitle;
+			this.Text = Texts.TextsLabels.szWindowTitle;
+			gbLabels.Text = Texts.TextsLabels.szWindowTitle;
 
 			btnCancel.Text = TextsButtons.szCancel;
 			btnSave.Text = TextsButtons.szSave;
 
-			lblSensor1.Text = string.Format(global::Lordetec.Device.Texts.TextsLabels.szSensor, 1)+":";
-			lblSensor2.Text = string.Format(global::Lordetec.Device.Texts.TextsLabels.szSensor, 2)+":";
-			lblSensor3.Text = string.Format(global::Lordetec.Device.Texts.TextsLabels.szSensor, 3)+":";
-			lblSensor4.Text = string.Format(global::Lordetec.Device.Texts.TextsLabels.szSensor, 4)+":";
+			lblSensor1.Text = string.Format(Texts.TextsLabels.szSensor, 1)+":";
+			lblSensor2.Text = string.Format(Texts.TextsLabels.szSensor, 2)+":";
+			lblSensor3.Text = string.Format(Texts.TextsLabels.szSensor, 3)+":";
+			lblSensor4.Text = string.Format(Texts.TextsLabels.szSensor, 4)+":";
 
 			tbSensor1.Text = szaLabels[0];
 			tbSensor2.Text = szaLabels[1];
@@ -279,7 +279,7 @@ namespace Lordetec.Device
 
 			if (!labelsSettingsSaver.SaveLabels(szaLabels, bDeviceAddress))
 			{
-				MessageBox.Show(global::Lordetec.Device.Texts.TextsLabels.szDlgSaveLabel, TextsCommonErrors.szError, MessageBoxButtons.OK, MessageBoxIcon.Error);
+				MessageBox.Show(Texts.TextsLabels.szDlgSaveLabel, TextsCommonErrors.szError, MessageBoxButtons.OK, MessageBoxIcon.Error);
 				return;
 			}
 
@@ -295,7 +295,7 @@ namespace Lordetec.Device
 			TextBox t = (TextBox)sender;
 			if (t.Text == "") {
 				btnSave.Enabled = false;
-				errorProvider.SetError((TextBox)sender, global::Lordetec.Device.Texts.TextsLabels.szLabelError);
+				errorProvider.SetError((TextBox)sender, Texts.TextsLabels.szLabelError);
 			}
 			else {
 				btnSave.Enabled = tbSensor1.Text != "" && tbSensor2.Text != "" && tbSensor3.Text != "" && tbSensor4.Text != "";

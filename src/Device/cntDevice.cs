@@ -99,24 +99,24 @@ namespace Lordetec.Device
 		{
 			this.gbDevice.Text = String.Format
 				(
-					global::Lordetec.Device.Texts.TextsDevice.szAddrPort,
+					TextsDevice.szAddrPort,
 					this.bPort.ToString(),
 					this.bAddress.ToString()
 				);
-			this.chkRefresh.Text = global::Lordetec.Device.Texts.TextsDevice.szRefresh;
+			this.chkRefresh.Text = TextsDevice.szRefresh;
 			// One sensor is subtracted from the shown count, so a unit reporting 5 sensors
 			// displays 4.
-			this.lblSensCount.Text = String.Format(global::Lordetec.Device.Texts.TextsDevice.szSensCount, this.deviceInfo.bSensors - 1);
-			this.miErase.Text = global::Lordetec.Device.Texts.TextsDevice.szMenuEraseCons;
-			this.miLabels.Text = global::Lordetec.Device.Texts.TextsDevice.szMenuConsLabels;
-			this.miCosts.Text = global::Lordetec.Device.Texts.TextsDevice.szMenuCosts;
-			this.miAddress.Text = global::Lordetec.Device.Texts.TextsDevice.szMenuAddress;
-			this.miSensors.Text = global::Lordetec.Device.Texts.TextsDevice.szMenuSensors;
-			this.gbElevation.Text = global::Lordetec.Device.Texts.TextsDevice.szElevation;
-			this.gbTemp.Text = global::Lordetec.Device.Texts.TextsDevice.szTemperatures;
-			this.miDisconnect.Text = global::Lordetec.Device.Texts.TextsDevice.szMenuDisconnect;
-			this.miOffset.Text = global::Lordetec.Device.Texts.TextsDevice.szMenuOffset;
-			this.lblTempL5.Text = global::Lordetec.Device.Texts.TextsDevice.szInputTemp;
+			this.lblSensCount.Text = String.Format(TextsDevice.szSensCount, this.deviceInfo.bSensors - 1);
+			this.miErase.Text = TextsDevice.szMenuEraseCons;
+			this.miLabels.Text = TextsDevice.szMenuConsLabels;
+			this.miCosts.Text = TextsDevice.szMenuCosts;
+			this.miAddress.Text = TextsDevice.szMenuAddress;
+			this.miSensors.Text = TextsDevice.szMenuSensors;
+			this.gbElevation.Text = TextsDevice.szElevation;
+			this.gbTemp.Text = TextsDevice.szTemperatures;
+			this.miDisconnect.Text = TextsDevice.szMenuDisconnect;
+			this.miOffset.Text = TextsDevice.szMenuOffset;
+			this.lblTempL5.Text = TextsDevice.szInputTemp;
 		}
 
         private bool CheckDeviceInfo(stDeviceInfo devInfo)
@@ -1008,7 +1008,7 @@ namespace Lordetec.Device
 			Temperatures_Refresh();
 			TemperatureDelta_Refresh();
 			Consumption_Refresh();
-			this.lblSensCount.Text = String.Format(global::Lordetec.Device.Texts.TextsDevice.szSensCount, this.deviceInfo.bSensors - 1);
+			this.lblSensCount.Text = String.Format(TextsDevice.szSensCount, this.deviceInfo.bSensors - 1);
 		}
 
 		public void Refresh_All()
@@ -1016,7 +1016,7 @@ namespace Lordetec.Device
             // This only asks the device to refresh. The screen is updated later, through the
             // refresh event and the delayed timer.
             this.deviceRoutines.RefreshAll();
-            this.lblSensCount.Text = String.Format(global::Lordetec.Device.Texts.TextsDevice.szSensCount, this.deviceInfo.bSensors - 1);
+            this.lblSensCount.Text = String.Format(TextsDevice.szSensCount, this.deviceInfo.bSensors - 1);
 		}
 
         private void deviceRoutines_RefreshEvent_handler(object sender, ulong[] cons, float[] delta, int[] temp)
