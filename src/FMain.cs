@@ -132,7 +132,7 @@ namespace Lordetec
 		/// </summary>
 		private void Devices_Changed()
 		{
-			int iColumns = Math.Max(1, Math.Min(devices.Count, (int)placeConst.MAX_DEVICES_IN_ROW));
+			int iColumns = Math.Max(1, Math.Min(devices.Count, placeConst.MAX_DEVICES_IN_ROW));
 			int iRows = Math.Max(1, (devices.Count + placeConst.MAX_DEVICES_IN_ROW - 1) / placeConst.MAX_DEVICES_IN_ROW);
 			string szDevices = "";
 

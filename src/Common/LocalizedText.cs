@@ -16,7 +16,7 @@ namespace Lordetec.Common
         {
             if (lText.szString.Length - 1 >= constants.bActiveLanguage)
             {
-                return lText.szString[(int)constants.bActiveLanguage];
+                return lText.szString[constants.bActiveLanguage];
             }
             else
             {

@@ -37,7 +37,7 @@ namespace Lordetec.Communication
             {
                 if (serial == null)
                 {
-                    serial = new Serial("COM" + bPort.ToString(), constants.saSpeedPool[(int)stSpeeds.SPEED_9600]);
+                    serial = new Serial("COM" + bPort.ToString(), constants.saSpeedPool[stSpeeds.SPEED_9600]);
                 }
                 return true;
 
@@ -162,7 +162,7 @@ namespace Lordetec.Communication
 
                     // Keeps the UI responsive while waiting on the calling thread.
                     System.Windows.Forms.Application.DoEvents();
-                    Thread.Sleep((int)commConstants.sTimeoutInterval);
+                    Thread.Sleep(commConstants.sTimeoutInterval);
                 }
                 while (!blComplete);
                 timeout = false;

@@ -230,7 +230,7 @@ namespace Lordetec.Device
             // Average per sample in tenths of a degree. For example, delta 250 with 5 samples
             // gives 250 / 5 / 10 = 5.0. Both divisions are floating point, so zero samples gives
             // infinity or NaN instead of throwing.
-            return (float)(delta / (float)samples / 10f);
+            return delta / (float)samples / 10f;
         }
 
         /// <summary>
@@ -342,7 +342,7 @@ namespace Lordetec.Device
                 buffer.Reverse();
                 // After reversal, bytes 2 and 3 supply the two version numbers for the format
                 // text.
-                return string.Format(Texts.TextsDevice.szFirmWare, (byte)buffer[2], (byte)buffer[3]);
+                return string.Format(Texts.TextsDevice.szFirmWare, buffer[2], buffer[3]);
             }
         }
 

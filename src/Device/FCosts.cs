@@ -633,7 +633,7 @@ namespace Lordetec.Device
 					// SetControlsState.
 					for (byte i = 0; i < bDeviceCount - 1; i++)
 					{
-						string szLine = szLabels[i].ToString().PadRight(20) + "\t"
+						string szLine = szLabels[i].PadRight(20) + "\t"
 							+ (cons[i].ToString("0 ")+TextsDevice.szConsUnit).PadRight(10) + "\t" 
 							+ costs[i].ToString("0.00") + " " + constants.szCurrency;
 						sw.WriteLine(szLine);

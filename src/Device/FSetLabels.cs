@@ -295,11 +295,11 @@ namespace Lordetec.Device
 			TextBox t = (TextBox)sender;
 			if (t.Text == "") {
 				btnSave.Enabled = false;
-				errorProvider.SetError((TextBox)sender, Texts.TextsLabels.szLabelError);
+				errorProvider.SetError(t, Texts.TextsLabels.szLabelError);
 			}
 			else {
 				btnSave.Enabled = tbSensor1.Text != "" && tbSensor2.Text != "" && tbSensor3.Text != "" && tbSensor4.Text != "";
-				errorProvider.SetError((TextBox)sender, "");
+				errorProvider.SetError(t, "");
 			}
 				
 		}

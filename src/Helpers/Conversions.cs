@@ -11,7 +11,7 @@ namespace Lordetec.Helpers
         /// </summary>
         public static float ToSingle(ArrayList baInput, byte bIndex)
         {
-            return BitConverter.ToSingle((byte[])baInput.ToArray(typeof(byte)),(int)bIndex);
+            return BitConverter.ToSingle((byte[])baInput.ToArray(typeof(byte)), bIndex);
         }
 
         /// <summary>
@@ -24,7 +24,7 @@ namespace Lordetec.Helpers
             {//nor enough
                 return 0;
             }
-            return BitConverter.ToInt16((byte[])baInput.ToArray(typeof(byte)), (int)bIndex);
+            return BitConverter.ToInt16((byte[])baInput.ToArray(typeof(byte)), bIndex);
         }
 
         /// <summary>

@@ -275,7 +275,7 @@ namespace Lordetec.Settings
 		{
 			get
 			{
-				string szPort = ((string) cbAvailablePorts.SelectedItem).ToString();
+				string szPort = (string)cbAvailablePorts.SelectedItem;
 				// Strips the "COM" prefix, e.g. "COM12" gives 12.
 				szPort = szPort.Substring(3, szPort.Length - 3);
 				return byte.Parse(szPort);

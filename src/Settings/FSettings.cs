@@ -231,11 +231,11 @@ namespace Lordetec.Settings
 				// When neither button is checked the language stays as it was.
 				if(rbCZ.Checked)
 				{
-					constants.bActiveLanguage = (byte)stLanguages.CULTURE_CZ;
+					constants.bActiveLanguage = stLanguages.CULTURE_CZ;
 				}
 				else if(rbEn.Checked)
 				{
-					constants.bActiveLanguage = (byte)stLanguages.CULTURE_EN;
+					constants.bActiveLanguage = stLanguages.CULTURE_EN;
 				}
 
 				// The constants are updated before the registry writes, so the new values are
@@ -266,7 +266,7 @@ namespace Lordetec.Settings
 		{
 			byte bActLang = constants.bActiveLanguage;
 
-			if(bActLang == (byte)stLanguages.CULTURE_EN)
+			if(bActLang == stLanguages.CULTURE_EN)
 			{
 				rbEn.Checked = true;
 			}
