@@ -168,8 +168,7 @@ namespace Lordetec.Device
                 return false;
             buffer[5] = bSenzorCount;
             buffer.Reverse();
-            bool result = communication.WriteData(bPort, bAddress, Commands.GET_INFO, (byte[])buffer.ToArray(typeof(byte)));
-            return result;
+            return communication.WriteData(bPort, bAddress, Commands.GET_INFO, (byte[])buffer.ToArray(typeof(byte)));
         }
 
         /// <summary>
@@ -199,8 +198,7 @@ namespace Lordetec.Device
         {
             // The device is still addressed by its current address. The new address goes in the
             // upper nibble, for example 3 * 16 = 48. This instance's own bAddress is not updated.
-            bool result = communication.WriteData(bPort, this.bAddress, Commands.DEV_ADDRESS, (byte)(bAddress * 16));
-            return result;
+            return communication.WriteData(bPort, this.bAddress, Commands.DEV_ADDRESS, (byte)(bAddress * 16));
         }
 
         /// <summary>
@@ -208,8 +206,7 @@ namespace Lordetec.Device
         /// </summary>
         public byte DeviceAddress_Get()
         {
-            ArrayList buffer = null;
-            buffer = communication.ReadData(bPort, bAddress, Commands.DEV_ADDRESS, 8);
+            ArrayList buffer = communication.ReadData(bPort, bAddress, Commands.DEV_ADDRESS, 8);
             // One retry. Returning 0 means both reads failed.
             if (buffer == null)
                 buffer = communication.ReadData(bPort, bAddress, Commands.DEV_ADDRESS, 8);
@@ -399,8 +396,7 @@ namespace Lordetec.Device
             // This is the inverse of Offset_Get: for example, 1.5 becomes 15 + OFFSET_RESOLUTION.
             // The int cast truncates toward zero, and the byte cast wraps values outside 0 to 255.
             byte bData = (byte)((int)(fOffset * 10d) + constants.OFFSET_RESOLUTION);
-            bool result = communication.WriteData(bPort, bAddress, Commands.TEMP_OFFSET, bData);
-            return result;
+            return communication.WriteData(bPort, bAddress, Commands.TEMP_OFFSET, bData);
         }
 
         /// <summary>
@@ -419,7 +415,7 @@ namespace Lordetec.Device
         /// </summary>
         public ArrayList SensorsID_Get()
         {
-            ArrayList buffer = new ArrayList();
+            ArrayList buffer;
             ArrayList IDs = new ArrayList();
             for (byte i = 0; i < 5; i++)
             {

@@ -145,10 +145,9 @@ namespace Lordetec.Device
 		{
 			// iCosts - overall measuring costs in CZK
 
-			double dSum = 0;
 			// All four meters always count here, whatever bDeviceCount is, so the caller must pass
 			// four consumption values.
-			dSum = consumption[0]*(double)udCosts1.Value + consumption[1]*(double)udCosts2.Value + consumption[2]*(double)udCosts3.Value + consumption[3]*(double)udCosts4.Value;
+			double dSum = consumption[0]*(double)udCosts1.Value + consumption[1]*(double)udCosts2.Value + consumption[2]*(double)udCosts3.Value + consumption[3]*(double)udCosts4.Value;
 			// Each share is consumption times coefficient, scaled so the shares add up to the
 			// total. Example: consumptions 100 and 300, coefficients 1.00 and 0.50, total 500:
 			// dSum = 100 + 150 = 250, dCoef = 2, shares 200 and 300. If every weighted consumption

@@ -516,9 +516,7 @@ namespace Lordetec.Device
         /// </summary>		
         private void miErase_Click(object sender, System.EventArgs e)
         {
-            DialogResult dr;
-            dr = MessageBox.Show(TextsDevice.szEraseDialog, TextsDevice.szMenuEraseCons, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
-            if (dr == DialogResult.Yes)
+            if (MessageBox.Show(TextsDevice.szEraseDialog, TextsDevice.szMenuEraseCons, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
             {
                 this.deviceRoutines.Consumptions_Erase();
 

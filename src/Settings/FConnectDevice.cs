@@ -76,9 +76,7 @@ namespace Lordetec.Settings
 
 		private void PopulateAvailablePortsBox()
 		{
-			string[] ports = (string[])GetAvailablePorts().ToArray(typeof(string));
-
-			foreach(string port in ports)
+			foreach(string port in GetAvailablePorts())
 			{
 				cbAvailablePorts.Items.Add(port);
 			}

@@ -264,9 +264,7 @@ namespace Lordetec.Settings
 		/// </summary>
 		private void ActiveLanguage_decode()
 		{
-			byte bActLang = constants.bActiveLanguage;
-
-			if(bActLang == stLanguages.CULTURE_EN)
+			if(constants.bActiveLanguage == stLanguages.CULTURE_EN)
 			{
 				rbEn.Checked = true;
 			}
