@@ -15,12 +15,12 @@ namespace Lordetec.Device
 	/// </summary>
 	public abstract class FSensorManagementBase : System.Windows.Forms.Form
 	{
-		protected System.Windows.Forms.GroupBox groupBox1;
-		protected System.Windows.Forms.Label label1;
-		protected System.Windows.Forms.Label label2;
-		protected System.Windows.Forms.Label label3;
-		protected System.Windows.Forms.Label label4;
-		protected System.Windows.Forms.Label label5;
+		protected System.Windows.Forms.GroupBox gbSensors;
+		protected System.Windows.Forms.Label lblSensor1;
+		protected System.Windows.Forms.Label lblSensor2;
+		protected System.Windows.Forms.Label lblSensor3;
+		protected System.Windows.Forms.Label lblSensor4;
+		protected System.Windows.Forms.Label lblSensor5;
 		protected System.Windows.Forms.Button btnSave;
 		protected System.Windows.Forms.Button btnCancel;
 
@@ -68,16 +68,16 @@ namespace Lordetec.Device
 		private void Localization()
 		{
 			this.Text = TextsSensorManagement.szWindowTitle;
-			groupBox1.Text = TextsSensorManagement.szSensorsIDs;
+			gbSensors.Text = TextsSensorManagement.szSensorsIDs;
 
 			btnCancel.Text = TextsButtons.szCancel;
 			btnSave.Text = TextsButtons.szSave;
 
-			label1.Text = string.Format(TextsLabels.szSensor, 1) + ":";
-			label2.Text = string.Format(TextsLabels.szSensor, 2) + ":";
-			label3.Text = string.Format(TextsLabels.szSensor, 3) + ":";
-			label4.Text = string.Format(TextsLabels.szSensor, 4) + ":";
-			label5.Text = string.Format(TextsLabels.szSensor, 5) + ":";
+			lblSensor1.Text = string.Format(TextsLabels.szSensor, 1) + ":";
+			lblSensor2.Text = string.Format(TextsLabels.szSensor, 2) + ":";
+			lblSensor3.Text = string.Format(TextsLabels.szSensor, 3) + ":";
+			lblSensor4.Text = string.Format(TextsLabels.szSensor, 4) + ":";
+			lblSensor5.Text = string.Format(TextsLabels.szSensor, 5) + ":";
 		}
 
 		/// <summary>
@@ -107,70 +107,70 @@ namespace Lordetec.Device
 		/// </summary>
 		private void InitializeComponent()
 		{
-			this.groupBox1 = new System.Windows.Forms.GroupBox();
-			this.label1 = new System.Windows.Forms.Label();
-			this.label2 = new System.Windows.Forms.Label();
-			this.label3 = new System.Windows.Forms.Label();
-			this.label4 = new System.Windows.Forms.Label();
-			this.label5 = new System.Windows.Forms.Label();
+			this.gbSensors = new System.Windows.Forms.GroupBox();
+			this.lblSensor1 = new System.Windows.Forms.Label();
+			this.lblSensor2 = new System.Windows.Forms.Label();
+			this.lblSensor3 = new System.Windows.Forms.Label();
+			this.lblSensor4 = new System.Windows.Forms.Label();
+			this.lblSensor5 = new System.Windows.Forms.Label();
 			this.btnSave = new System.Windows.Forms.Button();
 			this.btnCancel = new System.Windows.Forms.Button();
-			this.groupBox1.SuspendLayout();
+			this.gbSensors.SuspendLayout();
 			this.SuspendLayout();
 			// 
-			// groupBox1
+			// gbSensors
 			// 
-			this.groupBox1.Controls.Add(this.label5);
-			this.groupBox1.Controls.Add(this.label4);
-			this.groupBox1.Controls.Add(this.label3);
-			this.groupBox1.Controls.Add(this.label2);
-			this.groupBox1.Controls.Add(this.label1);
-			this.groupBox1.Location = new System.Drawing.Point(8, 8);
-			this.groupBox1.Name = "groupBox1";
-			this.groupBox1.Size = new System.Drawing.Size(272, 136);
-			this.groupBox1.TabIndex = 0;
-			this.groupBox1.TabStop = false;
-			this.groupBox1.Text = "groupBox1";
+			this.gbSensors.Controls.Add(this.lblSensor5);
+			this.gbSensors.Controls.Add(this.lblSensor4);
+			this.gbSensors.Controls.Add(this.lblSensor3);
+			this.gbSensors.Controls.Add(this.lblSensor2);
+			this.gbSensors.Controls.Add(this.lblSensor1);
+			this.gbSensors.Location = new System.Drawing.Point(8, 8);
+			this.gbSensors.Name = "gbSensors";
+			this.gbSensors.Size = new System.Drawing.Size(272, 136);
+			this.gbSensors.TabIndex = 0;
+			this.gbSensors.TabStop = false;
+			this.gbSensors.Text = "groupBox1";
 			// 
-			// label1
+			// lblSensor1
 			// 
-			this.label1.Location = new System.Drawing.Point(8, 16);
-			this.label1.Name = "label1";
-			this.label1.Size = new System.Drawing.Size(88, 16);
-			this.label1.TabIndex = 10;
-			this.label1.Text = "label1";
+			this.lblSensor1.Location = new System.Drawing.Point(8, 16);
+			this.lblSensor1.Name = "lblSensor1";
+			this.lblSensor1.Size = new System.Drawing.Size(88, 16);
+			this.lblSensor1.TabIndex = 10;
+			this.lblSensor1.Text = "label1";
 			// 
-			// label2
+			// lblSensor2
 			// 
-			this.label2.Location = new System.Drawing.Point(8, 40);
-			this.label2.Name = "label2";
-			this.label2.Size = new System.Drawing.Size(88, 16);
-			this.label2.TabIndex = 11;
-			this.label2.Text = "label2";
+			this.lblSensor2.Location = new System.Drawing.Point(8, 40);
+			this.lblSensor2.Name = "lblSensor2";
+			this.lblSensor2.Size = new System.Drawing.Size(88, 16);
+			this.lblSensor2.TabIndex = 11;
+			this.lblSensor2.Text = "label2";
 			// 
-			// label3
+			// lblSensor3
 			// 
-			this.label3.Location = new System.Drawing.Point(8, 64);
-			this.label3.Name = "label3";
-			this.label3.Size = new System.Drawing.Size(88, 16);
-			this.label3.TabIndex = 12;
-			this.label3.Text = "label3";
+			this.lblSensor3.Location = new System.Drawing.Point(8, 64);
+			this.lblSensor3.Name = "lblSensor3";
+			this.lblSensor3.Size = new System.Drawing.Size(88, 16);
+			this.lblSensor3.TabIndex = 12;
+			this.lblSensor3.Text = "label3";
 			// 
-			// label4
+			// lblSensor4
 			// 
-			this.label4.Location = new System.Drawing.Point(8, 88);
-			this.label4.Name = "label4";
-			this.label4.Size = new System.Drawing.Size(88, 16);
-			this.label4.TabIndex = 13;
-			this.label4.Text = "label4";
+			this.lblSensor4.Location = new System.Drawing.Point(8, 88);
+			this.lblSensor4.Name = "lblSensor4";
+			this.lblSensor4.Size = new System.Drawing.Size(88, 16);
+			this.lblSensor4.TabIndex = 13;
+			this.lblSensor4.Text = "label4";
 			// 
-			// label5
+			// lblSensor5
 			// 
-			this.label5.Location = new System.Drawing.Point(8, 112);
-			this.label5.Name = "label5";
-			this.label5.Size = new System.Drawing.Size(88, 16);
-			this.label5.TabIndex = 14;
-			this.label5.Text = "label5";
+			this.lblSensor5.Location = new System.Drawing.Point(8, 112);
+			this.lblSensor5.Name = "lblSensor5";
+			this.lblSensor5.Size = new System.Drawing.Size(88, 16);
+			this.lblSensor5.TabIndex = 14;
+			this.lblSensor5.Text = "label5";
 			// 
 			// btnSave
 			// 
@@ -198,13 +198,13 @@ namespace Lordetec.Device
 			this.ClientSize = new System.Drawing.Size(288, 183);
 			this.Controls.Add(this.btnCancel);
 			this.Controls.Add(this.btnSave);
-			this.Controls.Add(this.groupBox1);
+			this.Controls.Add(this.gbSensors);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
 			this.MaximizeBox = false;
 			this.Name = "FSensorManagementBase";
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
 			this.Text = "FSensorManagementBase";
-			this.groupBox1.ResumeLayout(false);
+			this.gbSensors.ResumeLayout(false);
 			this.ResumeLayout(false);
 
 		}

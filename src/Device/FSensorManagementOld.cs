@@ -76,28 +76,28 @@ namespace Lordetec.Device
 			this.tbSensor3 = new System.Windows.Forms.TextBox();
 			this.tbSensor2 = new System.Windows.Forms.TextBox();
 			this.tbSensor1 = new System.Windows.Forms.TextBox();
-			this.groupBox1.SuspendLayout();
-			this.groupBox1.Controls.Add(this.tbSensor5);
-			this.groupBox1.Controls.Add(this.tbSensor4);
-			this.groupBox1.Controls.Add(this.tbSensor3);
-			this.groupBox1.Controls.Add(this.tbSensor2);
-			this.groupBox1.Controls.Add(this.tbSensor1);
-			this.groupBox1.Name = "groupBox1";
-			this.groupBox1.Controls.SetChildIndex(this.label1, 0);
-			this.groupBox1.Controls.SetChildIndex(this.label2, 0);
-			this.groupBox1.Controls.SetChildIndex(this.label3, 0);
-			this.groupBox1.Controls.SetChildIndex(this.label4, 0);
-			this.groupBox1.Controls.SetChildIndex(this.label5, 0);
-			this.groupBox1.Controls.SetChildIndex(this.tbSensor1, 0);
-			this.groupBox1.Controls.SetChildIndex(this.tbSensor2, 0);
-			this.groupBox1.Controls.SetChildIndex(this.tbSensor3, 0);
-			this.groupBox1.Controls.SetChildIndex(this.tbSensor4, 0);
-			this.groupBox1.Controls.SetChildIndex(this.tbSensor5, 0);
-			this.label1.Name = "label1";
-			this.label2.Name = "label2";
-			this.label3.Name = "label3";
-			this.label4.Name = "label4";
-			this.label5.Name = "label5";
+			this.gbSensors.SuspendLayout();
+			this.gbSensors.Controls.Add(this.tbSensor5);
+			this.gbSensors.Controls.Add(this.tbSensor4);
+			this.gbSensors.Controls.Add(this.tbSensor3);
+			this.gbSensors.Controls.Add(this.tbSensor2);
+			this.gbSensors.Controls.Add(this.tbSensor1);
+			this.gbSensors.Name = "gbSensors";
+			this.gbSensors.Controls.SetChildIndex(this.lblSensor1, 0);
+			this.gbSensors.Controls.SetChildIndex(this.lblSensor2, 0);
+			this.gbSensors.Controls.SetChildIndex(this.lblSensor3, 0);
+			this.gbSensors.Controls.SetChildIndex(this.lblSensor4, 0);
+			this.gbSensors.Controls.SetChildIndex(this.lblSensor5, 0);
+			this.gbSensors.Controls.SetChildIndex(this.tbSensor1, 0);
+			this.gbSensors.Controls.SetChildIndex(this.tbSensor2, 0);
+			this.gbSensors.Controls.SetChildIndex(this.tbSensor3, 0);
+			this.gbSensors.Controls.SetChildIndex(this.tbSensor4, 0);
+			this.gbSensors.Controls.SetChildIndex(this.tbSensor5, 0);
+			this.lblSensor1.Name = "lblSensor1";
+			this.lblSensor2.Name = "lblSensor2";
+			this.lblSensor3.Name = "lblSensor3";
+			this.lblSensor4.Name = "lblSensor4";
+			this.lblSensor5.Name = "lblSensor5";
 			this.btnSave.Name = "btnSave";
 			this.btnCancel.Name = "btnCancel";
 			// 
@@ -152,7 +152,7 @@ namespace Lordetec.Device
 			this.ClientSize = new System.Drawing.Size(288, 183);
 			this.Name = "FSensorManagementOld";
 			this.Text = "FSensorManagement";
-			this.groupBox1.ResumeLayout(false);
+			this.gbSensors.ResumeLayout(false);
 
 		}
 		#endregion

@@ -12,7 +12,7 @@ namespace Lordetec.Settings
 	/// </summary>
 	public class FConnectingProgress : System.Windows.Forms.Form
 	{
-		private System.Windows.Forms.Label label1;
+		private System.Windows.Forms.Label lblWaitConnecting;
 
 		/// <summary>
 		/// Required designer variable.
@@ -30,7 +30,7 @@ namespace Lordetec.Settings
 			//
 			InitializeComponent();
 			this.Text = TextsMain.szMainTitle + " v" + szVersion;
-			label1.Text = TextsConnect.szWaitConnecting;
+			lblWaitConnecting.Text = TextsConnect.szWaitConnecting;
 		}
 
 		/// <summary>
@@ -55,26 +55,26 @@ namespace Lordetec.Settings
 		/// </summary>
 		private void InitializeComponent()
 		{
-			this.label1 = new System.Windows.Forms.Label();
+			this.lblWaitConnecting = new System.Windows.Forms.Label();
 			this.SuspendLayout();
 			// 
-			// label1
+			// lblWaitConnecting
 			// 
-			this.label1.FlatStyle = System.Windows.Forms.FlatStyle.System;
-			this.label1.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(238)));
-			this.label1.Location = new System.Drawing.Point(32, 13);
-			this.label1.Name = "label1";
-			this.label1.Size = new System.Drawing.Size(232, 16);
-			this.label1.TabIndex = 0;
-			this.label1.Text = "Prosim cekejte... pripojuji zarizeni";
-			this.label1.TextAlign = System.Drawing.ContentAlignment.TopCenter;
+			this.lblWaitConnecting.FlatStyle = System.Windows.Forms.FlatStyle.System;
+			this.lblWaitConnecting.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(238)));
+			this.lblWaitConnecting.Location = new System.Drawing.Point(32, 13);
+			this.lblWaitConnecting.Name = "lblWaitConnecting";
+			this.lblWaitConnecting.Size = new System.Drawing.Size(232, 16);
+			this.lblWaitConnecting.TabIndex = 0;
+			this.lblWaitConnecting.Text = "Prosim cekejte... pripojuji zarizeni";
+			this.lblWaitConnecting.TextAlign = System.Drawing.ContentAlignment.TopCenter;
 			// 
 			// FConnectingProgress
 			// 
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.ClientSize = new System.Drawing.Size(292, 48);
 			this.ControlBox = false;
-			this.Controls.Add(this.label1);
+			this.Controls.Add(this.lblWaitConnecting);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
 			this.Name = "FConnectingProgress";
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
