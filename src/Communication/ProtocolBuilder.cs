@@ -95,10 +95,10 @@ namespace Lordetec.Communication
                 CheckChecksum(input) && 
                 ((byte)(input[0]) == 0x02))
             {
-                byte mask = (byte)(input[commConstants.bCommunicationMsgConfigPlacement]);
+                byte bConfig = (byte)(input[commConstants.bCommunicationMsgConfigPlacement]);
                 // The number of data bytes read after the config byte comes from its size code; a
                 // frame shorter than that throws.
-                ArrayList tmpArray = new ArrayList(input.GetRange( commConstants.bCommunicationMsgConfigPlacement + 1, DataLength_decoder(mask)));
+                ArrayList tmpArray = new ArrayList(input.GetRange( commConstants.bCommunicationMsgConfigPlacement + 1, DataLength_decoder(bConfig)));
                 // Reversing turns the device's byte order into the order the Conversions readers
                 // use.
                 tmpArray.Reverse();

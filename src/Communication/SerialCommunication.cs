@@ -68,8 +68,8 @@ namespace Lordetec.Communication
                 /* We are about to do Read operation */
                 case stOperation.OPERATION_READ:
                     if (inBuffer.Count <= commConstants.bCommunicationMsgLengthPlacement) return false;
-                    byte mask = Convert.ToByte(inBuffer[commConstants.bCommunicationMsgLengthPlacement]);
-                    return (ProtocolBuilder.GetMsgLength(mask) == inBuffer.Count);
+                    byte bLengthAddress = Convert.ToByte(inBuffer[commConstants.bCommunicationMsgLengthPlacement]);
+                    return (ProtocolBuilder.GetMsgLength(bLengthAddress) == inBuffer.Count);
 
                 /* We are about to do Write operation  */
                 case stOperation.OPERATION_WRITE:

@@ -78,7 +78,7 @@ namespace Lordetec.Device
         public int[] Temperatures_Get()
         {
             ArrayList buffer = communication.ReadData(bPort, bAddress, Commands.TEMPERATURE_1, 8);
-            ArrayList big_buffer = communication.ReadData(bPort, bAddress, Commands.TEMPERATURE_5, 2);
+            ArrayList temp5_buffer = communication.ReadData(bPort, bAddress, Commands.TEMPERATURE_5, 2);
             // A channel whose read fails stays 0, and FilterTemperatures later replaces 0 with the
             // previous value.
             int[] temps = new int[5];
@@ -91,9 +91,9 @@ namespace Lordetec.Device
                 temps[1] = Helpers.Conversions.ToWord(buffer, 4);
                 temps[0] = Helpers.Conversions.ToWord(buffer, 6);
             }
-            if (big_buffer != null)
+            if (temp5_buffer != null)
             {
-                temps[4] = Helpers.Conversions.ToWord(big_buffer, 0);
+                temps[4] = Helpers.Conversions.ToWord(temp5_buffer, 0);
             }
             return temps;
         }

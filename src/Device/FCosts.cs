@@ -47,7 +47,7 @@ namespace Lordetec.Device
 		private string[] szaLabels;
 		private System.Windows.Forms.Label lblCurrency;
 		private System.Windows.Forms.ToolTip toolTip;
-		private byte bDeviceCount;
+		private byte bSensorsCount;
 		private double[] costs = new double[4];
 
 		/// <summary>
@@ -55,7 +55,7 @@ namespace Lordetec.Device
 		/// </summary>
 		/// <param name="consumption">list of the flows</param>
 		/// <param name="szaLabels">list of the labels</param>
-		public FCosts(ulong[] consumption, string[] szaLabels, byte bDeviceCount)
+		public FCosts(ulong[] consumption, string[] szaLabels, byte bSensorsCount)
 		{
 			// Required for Windows Form Designer support
 			InitializeComponent();
@@ -65,11 +65,11 @@ namespace Lordetec.Device
 			
 			this.consumption = consumption;
 			this.szaLabels = szaLabels;
-			this.bDeviceCount = bDeviceCount;
+			this.bSensorsCount = bSensorsCount;
 
-			// Labels are enabled only when bDeviceCount is greater than their index, so a count of
+			// Labels are enabled only when bSensorsCount is greater than their index, so a count of
 			// n enables the first n - 1 rows.
-			SetControlsState(bDeviceCount);
+			SetControlsState(bSensorsCount);
 			Labels_Fill(szaLabels);
 			Consumption_Fill(consumption);
 			// A zero array shows 0.00 for every meter until the first valid total arrives.
@@ -122,12 +122,12 @@ namespace Lordetec.Device
 			lblCons4.Text = cons[3].ToString("### ### ### ### ##0 ") + TextsDevice.szConsUnit;
 		}
 
-		private void SetControlsState(byte bDeviceCount)
+		private void SetControlsState(byte bSensorsCount)
 		{
-			lblName1.Enabled = bDeviceCount > 1;
-			lblName2.Enabled = bDeviceCount > 2;
-			lblName3.Enabled = bDeviceCount > 3;
-			lblName4.Enabled = bDeviceCount > 4;
+			lblName1.Enabled = bSensorsCount > 1;
+			lblName2.Enabled = bSensorsCount > 2;
+			lblName3.Enabled = bSensorsCount > 3;
+			lblName4.Enabled = bSensorsCount > 4;
 
 			lblCost1.Enabled = lblName1.Enabled;
 			lblCost2.Enabled = lblName2.Enabled;
@@ -145,7 +145,7 @@ namespace Lordetec.Device
 		{
 			// iCosts - overall measuring costs in CZK
 
-			// All four meters always count here, whatever bDeviceCount is, so the caller must pass
+			// All four meters always count here, whatever bSensorsCount is, so the caller must pass
 			// four consumption values.
 			double dSum = consumption[0]*(double)udCosts1.Value + consumption[1]*(double)udCosts2.Value + consumption[2]*(double)udCosts3.Value + consumption[3]*(double)udCosts4.Value;
 			// Each share is consumption times coefficient, scaled so the shares add up to the
@@ -611,7 +611,7 @@ namespace Lordetec.Device
 			}
 		}
 
-		private void ExportData(string filename, string[] szLabels, UInt64[] cons, double[] costs, UInt32 uiCost, byte bDeviceCount)
+		private void ExportData(string filename, string[] szLabels, UInt64[] cons, double[] costs, UInt32 uiCost, byte bSensorsCount)
 		{
 			// export data to the text file
 			try
@@ -628,9 +628,9 @@ namespace Lordetec.Device
 					sw.WriteLine(TextsCosts.szOverallCosts + ":\t" + uiCost.ToString("0") + " " + constants.szCurrency);
 					sw.WriteLine();
 
-					// Only the first bDeviceCount - 1 rows are written, matching the rows enabled by
+					// Only the first bSensorsCount - 1 rows are written, matching the rows enabled by
 					// SetControlsState.
-					for (byte i = 0; i < bDeviceCount - 1; i++)
+					for (byte i = 0; i < bSensorsCount - 1; i++)
 					{
 						string szLine = szLabels[i].PadRight(20) + "\t"
 							+ (cons[i].ToString("0 ")+TextsDevice.szConsUnit).PadRight(10) + "\t" 
@@ -654,7 +654,7 @@ namespace Lordetec.Device
 			// the current total parses. The shares written are the last ones calculated.
 			if(dlgSave.ShowDialog() == DialogResult.OK && UInt32.TryParse(tbOverallCosts.Text, out uiCost))
 			{
-				ExportData(dlgSave.FileName, szaLabels, consumption, costs, uiCost, bDeviceCount);
+				ExportData(dlgSave.FileName, szaLabels, consumption, costs, uiCost, bSensorsCount);
 			}
 		}
 		

@@ -137,12 +137,12 @@ namespace Lordetec.Device
         /// <summary>
         /// Выводит/скрывает поля с температурами в зависимости от того какое количество датчиков подключено.
         /// </summary>
-        private void SetControlsState(byte bDeviceNumber)
+        private void SetControlsState(byte bSensorsCount)
         {
-            lblCons1.Visible = (bDeviceNumber > 1);
-            lblCons2.Visible = (bDeviceNumber > 2);
-            lblCons3.Visible = (bDeviceNumber > 3);
-            lblCons4.Visible = (bDeviceNumber > 4);
+            lblCons1.Visible = (bSensorsCount > 1);
+            lblCons2.Visible = (bSensorsCount > 2);
+            lblCons3.Visible = (bSensorsCount > 3);
+            lblCons4.Visible = (bSensorsCount > 4);
 
             lblSens1.Visible = lblCons1.Visible;
             lblSens2.Visible = lblCons2.Visible;

@@ -37,11 +37,10 @@ namespace Lordetec.Helpers
             {//nor enough
                 return 0;
             }
-            ArrayList tmpArray = baInput.GetRange(2, 6);
-            byte[] B1 = (byte[])tmpArray.ToArray(typeof(byte));
-            byte[] B2 = new byte[8];
-            Buffer.BlockCopy(B1, 0, B2, 0, B1.Length);
-            return BitConverter.ToUInt64(B2, 0);
+            byte[] baCounter = (byte[])baInput.GetRange(2, 6).ToArray(typeof(byte));
+            byte[] baPadded = new byte[8];
+            Buffer.BlockCopy(baCounter, 0, baPadded, 0, baCounter.Length);
+            return BitConverter.ToUInt64(baPadded, 0);
         }
 
         public static byte ToByte(ArrayList baInput, byte bIndex)
@@ -72,10 +71,10 @@ namespace Lordetec.Helpers
         /// </summary>
         public static ArrayList StrToByteArr(string input)
         {
-            string[] chrArr = input.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            string[] szaTokens = input.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             ArrayList array = new ArrayList();
-            foreach(string chr in chrArr) {
-                array.Add(byte.Parse(chr, System.Globalization.NumberStyles.HexNumber));
+            foreach(string szToken in szaTokens) {
+                array.Add(byte.Parse(szToken, System.Globalization.NumberStyles.HexNumber));
             }
             return array;
         }
