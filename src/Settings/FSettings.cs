@@ -283,7 +283,7 @@ namespace Lordetec.Settings
 				// passes.
 				int tmpRefresh = byte.Parse(this.tbRefresh.Text);
 
-				if(tmpRefresh < 5 || tmpRefresh > 999)
+				if(tmpRefresh < constants.MIN_REFRESH_TIME || tmpRefresh > 999)
 				{
 					// The exception type only routes an out-of-range value into the catch.
 					throw new InvalidCastException();
