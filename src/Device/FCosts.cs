@@ -638,7 +638,6 @@ namespace Lordetec.Device
 						sw.WriteLine(szLine);
 
 					}
-					sw.Close();
 				}
 			}
 			catch
